@@ -62,7 +62,7 @@ public class JetPackItem : ItemBase {
 
         if (this.jetPackParticle != null)
         {
-            if (LightManager.currentLightType == LightType.SUNNY)
+            if (LightManager.currentLightType == LightManager.LightTypes.LIGHT)
                 this.jetPackParticle.startColor = Color.white;
             else
                 this.jetPackParticle.startColor = Color.black;
