@@ -26,6 +26,7 @@ public class LightManager : SalvableMonoBehaviour
 
 	protected override void Awake ()
 	{
+		base.Awake();
 		_changeLightTimes = 0;
 		foreach(Transform lPoint in lightPoints)
 		{
