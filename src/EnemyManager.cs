@@ -58,7 +58,7 @@ public class EnemyManager : MonoBehaviourExtends
                 // check keeps StopPoint from being called every frame.
                 if (point.transform.position.x < target.transform.position.x - viewSize.x / 2 && point.isRuning)// Caso a posicao do ponto esteja na esquerda da tela o inimigo é desligado
                     point.StopPoint();
-                else if (point.transform.position.x < target.transform.position.x + viewSize.x / 2 + startRightPoints && !point.isRuning) // Caso a posicao do ponto esteja a direita, coerente com o valor de seguranca o inimigo é iniciado.
+                else if (point.transform.position.x >= target.transform.position.x - viewSize.x / 2 && point.transform.position.x < target.transform.position.x + viewSize.x / 2 + startRightPoints && !point.isRuning) // Caso a posicao do ponto esteja a direita, coerente com o valor de seguranca o inimigo é iniciado.
                     point.StartPoint();
             }
         }
