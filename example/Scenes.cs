@@ -287,7 +287,7 @@ public static class Scenes
 		shooter.bulletPrefab = Host.MakePrefab(bullet);
 		PlataformEnemy waiter = Walker("waiter", false, 0, EnemyBase.COLLIDER_ENEMY_LAYER);
 		waiter.startWhenCollide = true;
-		waiter.startBeforeCollide = 2;
+		waiter.startBeforeCollide = 1.5f;
 		GameObject deathAnimation = new GameObject("enemyDeath");
 		Sprite<tk2dAnimatedSprite>(deathAnimation, "enemy_death", 0.2f, 0.2f).AddClip("explode", 0.5f, false);
 		deathAnimation.AddComponent<DeathEnemyAnimation>();
@@ -309,7 +309,7 @@ public static class Scenes
 		LightManager lightManager = new GameObject("lightManager").AddComponent<LightManager>();
 		lightManager.enemyManager = enemyManager;
 		lightManager.lightChangeEffect = Effect("lightEffect", true);
-		GameObject lightPoint = Obj("lightPoint", 18, 0.3f);
+		GameObject lightPoint = Obj("lightPoint", 18.5f, 0.3f);
 		lightPoint.AddComponent<LightPoint>();
 		Box<BoxCollider>(lightPoint, 0.2f, 0.6f, true);
 		lightManager.lightPoints.Add(lightPoint.transform);
