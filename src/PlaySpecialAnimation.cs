@@ -98,8 +98,8 @@ public class PlaySpecialAnimation : MonoBehaviourExtends {
 	
 	public override void onPause (PauseMessage pauseMessanger) {
 		base.onPause(pauseMessanger);
-		//se a animacao nao for nula
-		if(this.animation != null){
+		//se o jogador ja entrou
+		if(this.playerAnim != null){
 			// Pause and resume the player's sprite animation along with the game.
 			if(this.pause){
 				this.playerAnim.tk2danimation.Pause();
