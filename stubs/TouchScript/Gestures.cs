@@ -9,12 +9,10 @@ namespace TouchScript.Events
 	public class GestureStateChangeEventArgs : EventArgs
 	{
 		public Gestures.Gesture.GestureState State { get; private set; }
-		public Gestures.Gesture.GestureState PreviousState { get; private set; }
 
-		public GestureStateChangeEventArgs(Gestures.Gesture.GestureState state, Gestures.Gesture.GestureState previousState)
+		public GestureStateChangeEventArgs(Gestures.Gesture.GestureState state)
 		{
 			State = state;
-			PreviousState = previousState;
 		}
 	}
 }
@@ -31,9 +29,8 @@ namespace TouchScript.Gestures
 
 		protected void setState(GestureState value)
 		{
-			GestureState previous = state;
 			state = value;
-			if (StateChanged != null) StateChanged(this, new Events.GestureStateChangeEventArgs(value, previous));
+			if (StateChanged != null) StateChanged(this, new Events.GestureStateChangeEventArgs(value));
 		}
 	}
 

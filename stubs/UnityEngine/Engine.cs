@@ -18,8 +18,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static int loadedLevel { get { return Host.loadedLevel; } }
-
 		/// <summary>At the end of the frame every scene object is destroyed and the host builds scene n.</summary>
 		public static void LoadLevel(int index) { Host.pendingLevel = index; }
 	}

@@ -71,7 +71,6 @@ namespace UnityEngine
 		public List<AnimationState> clips = new List<AnimationState>();
 
 		public AnimationState this[string name] { get { return clips.Find(c => c.name == name); } }
-		public bool isPlaying { get { return clips.Exists(c => c.playing); } }
 
 		/// <summary>The stand-in's way to give the object a clip, as the scene would.</summary>
 		public AnimationState AddClip(string name, float length, string endMessage)

@@ -132,7 +132,7 @@ namespace UnityEngine
 				}
 				if (miss || inside || near > far || near > best) continue;
 				best = near;
-				hit = new RaycastHit { point = origin + direction * near, distance = near, collider = c };
+				hit = new RaycastHit { point = origin + direction * near, collider = c };
 			}
 			return hit.collider != null;
 		}
