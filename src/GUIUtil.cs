@@ -23,7 +23,7 @@ public static class GUIUtil
 	/// </summary>
 	public static Vector3 getScreenPosition(ScreenPosition position, float z)
 	{
-		int index = position == ScreenPosition.None ? 4 : (int)position - 1;
+		int index = anchorIndex(position);
 		return viewportPoint((index % 3) / 2f, 1 - (index / 3) / 2f, z);
 	}
 
@@ -35,7 +35,7 @@ public static class GUIUtil
 	{
 		Vector3 point = getScreenPosition(position, z);
 		if (!centred) {
-			int index = position == ScreenPosition.None ? 4 : (int)position - 1;
+			int index = anchorIndex(position);
 			Collider collider = obj.GetComponent<Collider>();
 			Vector3 size = collider != null ? collider.bounds.size : obj.renderer.bounds.size;
 			point.x += (1 - index % 3) * size.x / 2;
@@ -50,6 +50,14 @@ public static class GUIUtil
 	public static Vector3 getObjectScale(GameObject obj)
 	{
 		return obj.transform.localScale * (Screen.height / GUI_HEIGHT);
+	}
+
+	/// <summary>
+	/// The anchor's place in a 3 x 3 grid read from the top left; None is the centre.
+	/// </summary>
+	private static int anchorIndex(ScreenPosition position)
+	{
+		return position == ScreenPosition.None ? 4 : (int)position - 1;
 	}
 
 	private static Vector3 viewportPoint(float x, float y, float z)
