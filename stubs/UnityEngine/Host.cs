@@ -38,10 +38,7 @@ namespace UnityEngine
 
 		public static void LoadLevel(int level)
 		{
-			pendingLevel = null;
-			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
-			coroutines.Clear();
-			destroyQueue.Clear();
+			EndScene();
 			loadedLevel = level;
 			loading = true;
 			try { sceneBuilder(level); } finally { loading = false; }
@@ -49,14 +46,20 @@ namespace UnityEngine
 			Flush();
 		}
 
-		/// <summary>Ends the scene and clears the engine's state: a fresh start.</summary>
-		public static void Reset()
+		/// <summary>Every scene object is destroyed (OnDestroy), with its coroutines and pending load.</summary>
+		static void EndScene()
 		{
+			pendingLevel = null;
 			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
 			coroutines.Clear();
 			destroyQueue.Clear();
+		}
+
+		/// <summary>Ends the scene and clears the engine's state: a fresh start.</summary>
+		public static void Reset()
+		{
+			EndScene();
 			exceptions.Clear();
-			pendingLevel = null;
 			PlayerPrefs.All.Clear();
 			Physics.Reset();
 			Input.SetTouches();
