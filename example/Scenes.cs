@@ -153,6 +153,7 @@ public static class Scenes
 		GameObject go = new GameObject(name);
 		go.layer = layer;
 		tk2dAnimatedSprite sprite = Sprite<tk2dAnimatedSprite>(go, name, 0.15f, height);
+		sprite.playAutomatically = true;
 		sprite.AddClip("walk", 0.4f);
 		sprite.AddClip("jump", 0.4f);
 		sprite.AddClip("attack", 0.3f, false);

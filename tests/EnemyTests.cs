@@ -72,13 +72,16 @@ public class EnemyTests : GameTest
 		WaitUntil(() => walker.isGround);
 		game.Wait(0.05f);
 		Assert.Equal("walk", Clip("walker(Clone)"));
-		walker.GetComponent<PlataformEnemyAnimation>().jumpAnimation = "";
-		walker.transform.position += Vector3.up * 0.3f;
+		// The dark walker seeks nothing and has no jump clip: its sprite plays the walk by itself.
+		Start(1, "current_save_point", 1, "current_light", (int)LightManager.LightTypes.DARK);
+		game.Wait(0.1f);
+		PlataformEnemy darkWalker = Get<PlataformEnemy>("darkWalker(Clone)");
+		Assert.False(darkWalker.isGround);
+		Assert.Equal("walk", Clip("darkWalker(Clone)"));
+		Assert.True(darkWalker.GetComponent<tk2dAnimatedSprite>().Paused);
+		WaitUntil(() => darkWalker.isGround);
 		game.Wait(0.05f);
-		Assert.True(walker.GetComponent<tk2dAnimatedSprite>().Paused);
-		WaitUntil(() => walker.isGround);
-		game.Wait(0.05f);
-		Assert.False(walker.GetComponent<tk2dAnimatedSprite>().Paused);
+		Assert.False(darkWalker.GetComponent<tk2dAnimatedSprite>().Paused);
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 // Stand-in for 2D Toolkit's sprites (tk2d, which no registry serves): a sprite remembers the name
 // it shows and its colour; an animated sprite plays the clips that the scene gives it (loop or
-// once) as time goes, and calls animationCompleteDelegate when a once clip ends. Nothing is drawn.
+// once) as time goes, and calls animationCompleteDelegate when a once clip ends; with playAutomatically
+// it plays its default clip when it starts. Nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -40,6 +41,8 @@ public class tk2dAnimatedSprite : tk2dSprite
 	public List<tk2dSpriteAnimationClip> clips;
 	/// <summary>The clip that Play() plays.</summary>
 	public int clipId;
+	/// <summary>Plays the clip clipId when the sprite starts.</summary>
+	public bool playAutomatically;
 	int current = -1;
 	float clipTime;
 	bool playing, paused;
@@ -54,6 +57,8 @@ public class tk2dAnimatedSprite : tk2dSprite
 		clips.Add(clip);
 		return clip;
 	}
+
+	void Start() { if (playAutomatically) Play(); }
 
 	public void Play() { Play(clips[clipId].name); }
 
