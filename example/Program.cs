@@ -57,14 +57,15 @@ public class Commands
 	{
 		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0 || words[0].StartsWith("#")) return;
+		string name = string.Join(" ", words, 1, words.Length - 1);
 		try {
 			switch (words[0]) {
 				case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
-				case "tap": Tap(Point(words[1])); break;
+				case "tap": Tap(Point(name)); break;
 				case "hold": Press(new Vector2(Screen.width / 2f, Screen.height / 2f)); break;
 				case "release": Release(); break;
 				case "drag": Drag(Point(words[1]), float.Parse(words[2], CultureInfo.InvariantCulture)); break;
-				case "show": Show(Find(words[1], false)); break;
+				case "show": Show(Find(name, false)); break;
 				case "prefs":
 					foreach (KeyValuePair<string, object> pair in PlayerPrefs.All) output.WriteLine(pair.Key + " = " + pair.Value);
 					break;
