@@ -99,6 +99,9 @@ public abstract class EnemyBase : SalvableMonoBehaviour
 
 	public virtual void OnDespawned(){
 		_isEnabled = false;
+		if(!_canStartEnemy && targetCollide){ // Despawned during its wait: gives back the collision it ignored
+			Physics.IgnoreLayerCollision(gameObject.layer, 14, false);
+		}
 		targetCollide = false;
 		// The listener added in OnSpawned must be removed here, or pooled enemies would register
 		// it again on every spawn.
@@ -140,11 +143,11 @@ public abstract class EnemyBase : SalvableMonoBehaviour
 		// the wait.
 		if(firstCollideTime == 0){ 
 			firstCollideTime = Time.time;
-			// With a zero wait the layer is never ignored, since LateUpdate would arm the enemy on
+			// Only an enemy that waits ignores the layer; with a zero wait LateUpdate would arm it on
 			// the next frame anyway.
-			if(startBeforeCollide != 0){
+			if(startWhenCollide && startBeforeCollide != 0){
 				// The ignore is set between whole layers, so every object on this enemy's layer
-				// stops colliding with layer 14 until LateUpdate turns it back on.
+				// stops colliding with layer 14 until LateUpdate or OnDespawned turns it back on.
 				Physics.IgnoreLayerCollision(gameObject.layer, 14); // Ignora colisoes do alvo quando o mesmo colidir
 			}
 		}

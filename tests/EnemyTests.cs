@@ -9,6 +9,7 @@ public class EnemyTests : GameTest
 		Start(1);
 		PlaceAt(7.2f);
 		EnemyPoint point = Get<EnemyPoint>("enemyPoint1");
+		point.lightEnemy.GetComponent<EnemyBase>().startBeforeCollide = 1;
 		game.Wait(0.1f);
 		Assert.False(point.isRuning);
 		WaitUntil(() => point.isRuning);
@@ -18,6 +19,7 @@ public class EnemyTests : GameTest
 		WaitUntil(() => Clip("player") == "run");
 		Assert.False(walker.activeSelf);
 		Assert.False(point.isRuning);
+		Assert.False(Physics.GetIgnoreLayerCollision(EnemyBase.NORMAL_ENEMY_LAYER, Scenes.PLAYER_LAYER));
 		PlaceAt(12);
 		game.Wait(0.1f);
 		Assert.True(point.isRuning && walker.activeSelf);
@@ -30,6 +32,12 @@ public class EnemyTests : GameTest
 	public void StartWhenCollideEnemyKillsOnlyAfterItsWait()
 	{
 		Start(1);
+		PlaceAt(15);
+		WaitUntil(() => Physics.GetIgnoreLayerCollision(EnemyBase.COLLIDER_ENEMY_LAYER, Scenes.PLAYER_LAYER));
+		Get<PlayerDeath>("player").killPlayer(PlayerDeath.DeathType.FALL, null);
+		WaitUntil(() => !Obj("waiter(Clone)").activeSelf);
+		Assert.False(Physics.GetIgnoreLayerCollision(EnemyBase.COLLIDER_ENEMY_LAYER, Scenes.PLAYER_LAYER));
+		WaitUntil(() => Clip("player") == "run");
 		PlaceAt(15);
 		WaitUntil(() => Physics.GetIgnoreLayerCollision(EnemyBase.COLLIDER_ENEMY_LAYER, Scenes.PLAYER_LAYER));
 		EnemyBase waiter = Get<EnemyBase>("waiter(Clone)");
