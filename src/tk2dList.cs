@@ -213,7 +213,7 @@ public class tk2dList : tk2dGUIBase
 				// The cursor starts one gap inside the left edge (x) or the top edge (y), in local
 				// units.
 				float x = gap - (parentSize.x / 2);
-				float y = gap + (parentSize.y / 2);
+				float y = (parentSize.y / 2) - gap;
 				
 				foreach (Transform element in children) {
 						if (!element.gameObject.activeSelf) {
@@ -243,7 +243,7 @@ public class tk2dList : tk2dGUIBase
 								// edge.
 								element.localPosition = new Vector3(0, y - element.renderer.bounds.size.y / 2, 0);
 								x = 0;
-								y = element.localPosition.y - element.renderer.bounds.size.y / 2 + gap;
+								y = element.localPosition.y - element.renderer.bounds.size.y / 2 - gap;
 						}
 
 				}
@@ -290,7 +290,7 @@ public class tk2dList : tk2dGUIBase
 						} else {
 								
 								x = 0;
-								y = element.renderer.bounds.size.y - gap;
+								y = element.renderer.bounds.size.y + gap;
 								width = element.renderer.bounds.size.x > width ? element.renderer.bounds.size.x : width;
 								height += y;
 						}

@@ -82,5 +82,10 @@ public class GuiTests : GameTest
 		game.Wait(3);
 		Assert.Equal(4.56f, list.collider.bounds.max.x, 1);
 		Assert.Equal(0, Host.loadedLevel);
+		list.listHorientation = tk2dList.ListHorientation.VERTICAL;
+		float half = list.GetComponent<BoxCollider>().size.y / 2;
+		Transform first = Obj("stage1").transform, second = Obj("stage2").transform, last = Obj("comingSoon").transform;
+		Assert.Equal(-0.1f, second.localPosition.y + second.renderer.bounds.size.y / 2 - (first.localPosition.y - first.renderer.bounds.size.y / 2), 3);
+		Assert.Equal(0.1f - half, last.localPosition.y - last.renderer.bounds.size.y / 2, 3);
 	}
 }
