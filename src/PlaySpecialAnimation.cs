@@ -41,6 +41,7 @@ public class PlaySpecialAnimation : MonoBehaviourExtends {
 		if(this.playerAnim != null){
 			//carrega os dados do plataform move
 			this.plataformMove = collider.gameObject.GetComponent<PlataformMove>();
+			this.isPlaying = true;
 			
 			//inicia as animacoes
 			StartCoroutine(this.waitPlayerOnGround());

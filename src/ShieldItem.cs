@@ -35,6 +35,13 @@ public class ShieldItem : ItemBase {
         MessageDispatcher.AddListener<LightMessager>("onFinishLightChange", onLightChange);
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        MessageDispatcher.RemoveListener<LightMessager>("onStartLightChange", onLightChange);
+        MessageDispatcher.RemoveListener<LightMessager>("onFinishLightChange", onLightChange);
+    }
+
     protected override void Update()
     {
         base.Update();

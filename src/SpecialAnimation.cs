@@ -21,9 +21,8 @@ public class SpecialAnimation {
 	public void startAnimation(PlayerAnimation animation, FinishSpecialAnimation finishDelegate){
 		//monta a heranca
 		this.animation = animation;
-		// Delegates are added with +=, so a reused instance calls every delegate it was given
-		// before.
-		this.finishSpecialAnimation += finishDelegate;
+		// Only the delegate of this start is called at its end.
+		this.finishSpecialAnimation = finishDelegate;
 		//muda a posicao caso a inicial seja diferente de zero
 		if(this.initialPosition != Vector2.zero){
 			this.animation.transform.position += new Vector3(this.initialPosition.x, this.initialPosition.y, 0); 

@@ -28,6 +28,12 @@ public class SuperJumpItem : ItemBase {
         MessageDispatcher.AddListener<PlayerMessage>("onJump", onPlayerJump);
 	}
 
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		MessageDispatcher.RemoveListener<PlayerMessage>("onJump", onPlayerJump);
+	}
+
 	protected override void Update()
 	{
 		base.Update();

@@ -1,9 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class PlayTests : GameTest
 {
 	PlataformMove Move { get { return Get<PlataformMove>("player"); } }
+
+	/// <summary>How many listeners the dispatcher holds for the message.</summary>
+	static int Listeners(string message)
+	{
+		FieldInfo field = typeof(MessageDispatcher).GetField("listeners", BindingFlags.NonPublic | BindingFlags.Static);
+		return ((Dictionary<string, List<Delegate>>)field.GetValue(null))[message].Count;
+	}
 
 	[Fact]
 	public void PlayerRunsJumpsOnATouchAndClimbsTheLedgesItMeets()
@@ -34,7 +44,14 @@ public class PlayTests : GameTest
 	{
 		Start(1);
 		AudioSource music = Get<AudioSource>("music");
+		SpecialAnimation look = Get<PlaySpecialAnimation>("intro").animations[0];
 		WaitUntil(() => Clip("player") == "look");
+		Vector3 inside = Player.position;
+		Player.position = new Vector3(0.5f, inside.y, 0);
+		game.Wait(Commands.Frame);
+		Player.position = inside;
+		game.Wait(Commands.Frame);
+		Assert.Equal("look", Clip("player"));
 		Assert.False(music.isPlaying);
 		Assert.False(Move.isEnabled);
 		float x = Player.position.x;
@@ -45,6 +62,12 @@ public class PlayTests : GameTest
 		game.Wait(1.2f);
 		Assert.True(music.volume >= 1);
 		Assert.Null(GameObject.Find("intro"));
+		int first = 0, second = 0;
+		look.startAnimation(Get<PlayerAnimation>("player"), () => first++);
+		WaitUntil(() => first > 0);
+		look.startAnimation(Get<PlayerAnimation>("player"), () => second++);
+		WaitUntil(() => second > 0);
+		Assert.Equal(1, first);
 	}
 
 	[Theory]
@@ -139,13 +162,16 @@ public class PlayTests : GameTest
 	{
 		Start(1);
 		PlaceAt(24);
-		GameObject shield = UseItem("shieldBox");
+		int listeners = Listeners("onFinishLightChange");
+		GameObject shield = UseItem("shieldBox", 1);
 		Assert.False(shield.renderer.enabled);
 		Assert.Equal("shield", Clip("player"));
 		Assert.False(Move.isEnabled);
 		game.Wait(0.6f);
 		Assert.True(shield.renderer.enabled);
 		Assert.True(Move.isEnabled);
+		WaitUntil(() => !shield, 1);
+		Assert.Equal(listeners, Listeners("onFinishLightChange"));
 	}
 
 	[Fact]
