@@ -213,12 +213,12 @@ public class InitialMenu : MonoBehaviourExtends
 
         bool showCredits = true;
         this._credits.SetActive(true);
-        // A new anonymous handler is added on every run and never removed; the removal below
-        // targets creditsPress, not this delegate.
-        this._credits.GetComponent<tk2dButton>().buttonPress += delegate(tk2dButton button)
+        // A tap ends this run; its handler is removed when the run ends.
+        tk2dButton.ButtonPress stopCredits = delegate(tk2dButton button)
         {
             showCredits = false;
         };
+        this._credits.GetComponent<tk2dButton>().buttonPress += stopCredits;
 
         // Placed half its height below the bottom edge so the scroll starts fully off screen.
         this._credits.transform.position = GUIUtil.getObjectPosition(this.credits, ScreenPosition.BottomCenter, 0, true) + (Vector3.down * (this._credits.renderer.bounds.size.y/2));
@@ -234,7 +234,7 @@ public class InitialMenu : MonoBehaviourExtends
                 showCredits = false;
         }
 
-        this._credits.GetComponent<tk2dButton>().buttonPress -= new tk2dButton.ButtonPress(this.creditsPress);
+        this._credits.GetComponent<tk2dButton>().buttonPress -= stopCredits;
 
         this._credits.SetActive(false);
 

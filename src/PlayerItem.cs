@@ -29,7 +29,8 @@ public class PlayerItem : MonoBehaviourExtends {
 	
 	public int currentPoints{get{return _currentPoints;}}
 	
-	private void Awake(){
+	protected override void Awake(){
+		base.Awake();
 		
 		// Each addPoint adds this step; changeCurrentAddPoint shifts it, so 1 plus a change of 2
 		// gives 3 per pickup.
@@ -54,7 +55,8 @@ public class PlayerItem : MonoBehaviourExtends {
 	
 	}
 	
-	private void OnDestroy(){
+	protected override void OnDestroy(){
+		base.OnDestroy();
 		
 		MessageDispatcher.RemoveListener<LevelEndMessage>("onLevelEnd",onLevelEnd);
 		MessageDispatcher.RemoveListener<PlayerMessage>("onDeath",onPlayerDeath);
@@ -185,7 +187,7 @@ public class PlayerItem : MonoBehaviourExtends {
 		isEnabled = false;
 		
 		// Pushes the button along z to 15 rather than deactivating it.
-		itemButton.transform.position = Vector3.forward * 15f;
+		if(itemButton != null) itemButton.transform.position = Vector3.forward * 15f;
 	}
 	
 	protected void onPlayerDeath(Message message){
@@ -199,7 +201,7 @@ public class PlayerItem : MonoBehaviourExtends {
 		_currentItem = null;
 		// Points never drop below zero: with 3 points and a loss of 5 the result is 0.
 		_currentPoints -= lostPointsWhenDied;
-		itemButton.gameObject.active = false;
+		if(itemButton != null) itemButton.gameObject.active = false;
 		
 		if(_currentPoints < 0){
 			_currentPoints = 0;

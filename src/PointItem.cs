@@ -7,12 +7,15 @@ public class PointItem : MonoBehaviourExtends {
     public ParticleSystem initialParticle;
     public ParticleSystem finalParticle;
 
+    protected bool collected;
+
 	void OnTriggerEnter(Collider collider)
 	{
-		// Only colliders carrying PlayerItem collect the point.
+		// Only colliders carrying PlayerItem collect the point, and only once.
 		PlayerItem item = collider.gameObject.GetComponent<PlayerItem>();
-		if(item != null)
+		if(item != null && !this.collected)
 		{
+			this.collected = true;
 			item.addPoint();
             if (this.initialParticle != null)
                 this.initialParticle.enableEmission = false;

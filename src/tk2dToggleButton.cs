@@ -88,6 +88,9 @@ public class tk2dToggleButton : tk2dButton
 						sprite.SetSprite(onSpriteName);
 				}
 				
+				if (toggleButtonChange != null) {
+						toggleButtonChange(_state);
+				}
 		}
 		
 		/// <summary>
