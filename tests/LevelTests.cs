@@ -77,6 +77,7 @@ public class LevelTests : GameTest
 		Get<PlayerDeath>("player").protectedPlayer();
 		GameObject item = UseItem("invincibleBox", 1);
 		game.Run("tap pause");
+		Assert.True(Get<PlayerItem>("player").pause);
 		Transform walker = Obj("walker(Clone)").transform;
 		Vector3 walkerAt = walker.position, playerAt = Player.position;
 		game.Wait(1.5f);
